@@ -1,0 +1,101 @@
+using UnityEngine;
+using System;
+
+public class Facebook : MonoBehaviour {
+	
+	private enum State {InProcess /*= 0*/, Posted, Failed };
+	public delegate void Posted(Facebook arg);
+	public delegate void Failed(Facebook arg);
+	
+	public string appID = "YOUR_FACEBOOK_APP_ID";
+	public string imgUrl = "http://www.drasanixapps.example/images/spearfishing_icon.png";
+	public string caption = "Drasanix' Apps LTD";
+	public string description = "Spearfishing 3D - If you haven't experienced spearfishing yet, this is your opportunity!";
+	public string title = "Spearfishing 3D";
+	public string link = "http://www.drasanixapps.example/p/applications.html#scroll";
+	public string message = "Message";
+
+	int tick = 0;
+	private const int DELAY = 10;
+	private Posted e;
+	private Failed f;
+	
+	public event Posted onPosted{ 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
+		add { e += value;}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
+		remove { e -= value;}}
+	
+	public event Failed onFailed{ 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
+		add { f += value;}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
+		remove { f -= value;}}
+	
+	private State state { get { 
+			if(Application.platform != RuntimePlatform.OSXEditor){
+				
+				JavaVM.AttachCurrentThread();
+				IntPtr fp = JNI.FindClass("com/sm/plugins/FacebookFacade");				
+				int getState_ID = JNI.GetStaticMethodID(fp,"getState", "()I");
+				
+				
+				return (State) JNI.CallStaticIntMethod(fp,getState_ID);
+			}else{
+				
+				return State.Posted;
+			}
+		}
+	} //State
+	
+	public static Facebook create() {
+		GameObject go = new GameObject("Facebook");
+		return (Facebook) go.AddComponent(typeof(Facebook));
+	}
+	
+	 public void post(string msg){ if(Application.platform!=RuntimePlatform.OSXEditor) {
+		JavaVM.AttachCurrentThread();
+		IntPtr unityPlayer = JNI.FindClass("com/unity3d/player/UnityPlayer");			
+		int currentActivity = JNI.GetStaticFieldID(unityPlayer, "currentActivity", "Landroid/app/Activity;");
+		IntPtr actObj = JNI.GetStaticObjectField(unityPlayer,currentActivity);
+		
+		IntPtr settingsClass = JNI.FindClass("com/sm/plugins/FacebookSettings");
+		int constructor_ID = JNI.GetMethodID(settingsClass,"<init>", "()V");
+		
+		IntPtr settings = JNI.NewObject(settingsClass,constructor_ID);
+		IntPtr settingsObj = JNI.NewGlobalRef(settings);
+		
+		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setAppID","(Ljava/lang/String;)V"),JNI.NewStringUTF(appID));
+		
+		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setImgUrl","(Ljava/lang/String;)V"),JNI.NewStringUTF(imgUrl));
+		
+		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setCaption","(Ljava/lang/String;)V"),JNI.NewStringUTF(caption));
+		
+		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setDescription","(Ljava/lang/String;)V"),JNI.NewStringUTF(description));
+		
+		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setName","(Ljava/lang/String;)V"),JNI.NewStringUTF(title));
+		
+		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setLink","(Ljava/lang/String;)V"),JNI.NewStringUTF(link));
+		
+		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setMessage","(Ljava/lang/String;)V"),JNI.NewStringUTF(msg));
+		
+		IntPtr fp = JNI.FindClass("com/sm/plugins/FacebookFacade");
+		int Post_ID = JNI.GetStaticMethodID(fp,"Post", "(Landroid/app/Activity;Lcom/sm/plugins/FacebookSettings;)V");
+		JNI.CallStaticVoidMethod(fp, Post_ID, actObj, settings);
+		}else Debug.Log("Facebook.post("+msg+")");
+	}//post
+	
+	public void close() { 
+		Destroy(gameObject); 
+	} //close
+	
+	void Update() {
+		switch(tick++%DELAY == 0 ? state : State.InProcess) {
+		case State.Posted: if(e != null) e.Invoke(this); break;
+		case State.Failed: if(f != null) f.Invoke(this); break;
+		}
+		
+	} //Update
+	
+	
+}

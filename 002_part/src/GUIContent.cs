@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface GUIContent
+{
+	void onDraw();
+
+	Rect getRect();
+}

@@ -1,0 +1,7 @@
+public interface Storage {
+
+	void save();
+
+	void load();
+
+}
