@@ -54,6 +54,8 @@ public class Objectives : MenuElement {
 			if ( index >= Game.maxFreeLevel && Game.isFree ){
 				var dialog = UpgradeDialog.create( "Congratulations! You have completed all the levels of this version. Click 'Upgrade' to purchase the Pro version with more challenging levels, more fish types and freestyle mode." );
 				dialog.onConfirm += delegate {
+					Application.OpenURL( Game.ProVersionURL );
+					show = true;
 				};
 				dialog.onClosed += delegate {
 					show = true;

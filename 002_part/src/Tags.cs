@@ -1,0 +1,6 @@
+public class Tags
+{
+	public const string
+		Gate = "Gate",
+		Zone = "Zone";
+}

@@ -1,0 +1,82 @@
+// Stand-in for the engine: AudioSource and AudioClip. Nothing is heard: each sound that starts is reported.
+namespace UnityEngine
+{
+	// A blank clip: a name and a length in seconds.
+	public class AudioClip : Object
+	{
+		public AudioClip(string name, float length)
+		{
+			this.name = name;
+			this.length = length;
+		}
+
+		public float length { get; private set; }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		bool playing;
+		float startTime;
+
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public float volume { get; set; } = 1;
+		public bool mute { get; set; }
+
+		// Checked when the source starts (before the first Update), so a clip set just after AddComponent still plays.
+		public bool playOnAwake { get; set; } = true;
+
+		public bool isPlaying
+		{
+			get { return playing && clip != null && (loop || Time.time - startTime < clip.length); }
+		}
+
+		public void Play()
+		{
+			if (clip != null)
+			{
+				playing = true;
+				startTime = Time.time;
+				Engine.report("sound " + clip.name);
+			}
+		}
+
+		public void Pause()
+		{
+			playing = false;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+		}
+
+		public void PlayOneShot(AudioClip clip)
+		{
+			if (clip != null)
+			{
+				Engine.report("sound " + clip.name);
+			}
+		}
+
+		public void PlayOneShot(AudioClip clip, float volumeScale)
+		{
+			PlayOneShot(clip);
+		}
+
+		internal override void start()
+		{
+			if (playOnAwake && !playing)
+			{
+				Play();
+			}
+		}
+
+		internal override Component cloneState()
+		{
+			var a = (AudioSource)base.cloneState();
+			a.playing = false;
+			return a;
+		}
+	}
+}

@@ -1,0 +1,107 @@
+// Stand-in for the engine: Component, Behaviour and MonoBehaviour, the parts attached to a GameObject.
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject go;
+		internal bool awoken, started;
+
+		public GameObject gameObject { get { return go; } }
+		public Transform transform { get { return go.transform; } }
+		public Renderer renderer { get { return go.renderer; } }
+		public Camera camera { get { return go.camera; } }
+		public Animation animation { get { return go.animation; } }
+		public AudioSource audio { get { return go.audio; } }
+		public Collider collider { get { return go.collider; } }
+		public GUITexture guiTexture { get { return go.guiTexture; } }
+		public GUIText guiText { get { return go.guiText; } }
+
+		public override string name
+		{
+			get { return go.name; }
+			set { go.name = value; }
+		}
+
+		public string tag
+		{
+			get { return go.tag; }
+			set { go.tag = value; }
+		}
+
+		public Component GetComponent(System.Type type)
+		{
+			return go.GetComponent(type);
+		}
+
+		public Component[] GetComponents(System.Type type)
+		{
+			return go.GetComponents(type);
+		}
+
+		public Component[] GetComponentsInChildren(System.Type type)
+		{
+			return go.GetComponentsInChildren(type);
+		}
+
+		// The copy Instantiate makes of an engine component: its state, with deep copies where it owns data.
+		internal virtual Component cloneState()
+		{
+			var c = (Component)MemberwiseClone();
+			c.go = null;
+			c.awoken = c.started = c.dying = c.destroyed = false;
+			return c;
+		}
+
+		// Runs once before the first Update, while enabled on an active object.
+		internal virtual void start()
+		{
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		bool isEnabled = true;
+
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set { isEnabled = value; }
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		bool guiLayout = true;
+
+		public bool useGUILayout
+		{
+			get { return guiLayout; }
+			set { guiLayout = value; }
+		}
+
+		public void Invoke(string methodName, float time)
+		{
+			Engine.invoke(this, methodName, time);
+		}
+
+		public void CancelInvoke()
+		{
+			Engine.cancelInvoke(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Engine.cancelInvoke(this, methodName);
+		}
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+
+		internal override void start()
+		{
+			Engine.send(this, Engine.Message.Start);
+		}
+	}
+}
