@@ -14,7 +14,6 @@ public class Play : IDisposable
 	public Play(bool free = true, bool tutorialDone = true)
 	{
 		Game.isFree = free;
-		Game.param = Game.Param.Level;
 		HUD.msgText = string.Empty;
 		start();
 		if (tutorialDone)
@@ -26,6 +25,8 @@ public class Play : IDisposable
 	// A new run of the application on the same prefs file.
 	public void start()
 	{
+		Game.param = Game.Param.Level;
+		Accelerometer.defaultPosition = Vector3.zero;
 		shell = new Shell(prefs, 1);
 		shell.take();
 	}
