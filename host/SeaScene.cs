@@ -57,7 +57,7 @@ public class SeaScene
 		}
 
 		SpawnRect[] areas = {
-			spawnRect("MedKitArea0", new Vector3(0, -45, 45), new Vector3(10, 4, 10)),
+			spawnRect("MedKitArea0", new Vector3(0, -45, 45), new Vector3(60, 20, 60)),
 			spawnRect("MedKitArea1", new Vector3(100, -60, -60), new Vector3(40, 20, 40)),
 			spawnRect("MedKitArea2", new Vector3(-100, -60, -60), new Vector3(40, 20, 40))
 		};
