@@ -6,12 +6,8 @@ namespace UnityEngine
 {
 	public enum WrapMode
 	{
-		Default = 0,
 		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Loop = 2
 	}
 
 	// A blank clip: a name and a length.
@@ -24,7 +20,7 @@ namespace UnityEngine
 		}
 
 		public float length { get; private set; }
-		public WrapMode wrapMode { get; set; }
+		public WrapMode wrapMode { get; }
 	}
 
 	public class AnimationState
@@ -37,7 +33,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 	}
 
-	public class Animation : Behaviour, System.Collections.IEnumerable
+	public class Animation : Behaviour
 	{
 		List<AnimationState> states = new List<AnimationState>();
 		AnimationState current;
@@ -45,15 +41,12 @@ namespace UnityEngine
 
 		public AnimationClip clip { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public bool playAutomatically { get; set; } = true;
+		public bool playAutomatically { get; } = true;
 
 		public AnimationState this[string name]
 		{
 			get { return states.Find(s => s.name == name); }
 		}
-
-		// The name of the state playing now, or null (our own member, for the host).
-		public string playing { get { return isPlaying ? current.name : null; } }
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -63,11 +56,6 @@ namespace UnityEngine
 			{
 				this.clip = clip;
 			}
-		}
-
-		public int GetClipCount()
-		{
-			return states.Count;
 		}
 
 		public bool Play()
@@ -91,39 +79,6 @@ namespace UnityEngine
 			current.enabled = true;
 			startTime = Time.time;
 			return true;
-		}
-
-		public void Stop()
-		{
-			if (current != null)
-			{
-				current.enabled = false;
-			}
-			current = null;
-		}
-
-		// A state that plays once stops after its length (in game time); the others play until stopped.
-		public bool isPlaying
-		{
-			get
-			{
-				if (current == null)
-				{
-					return false;
-				}
-				WrapMode mode = current.wrapMode != WrapMode.Default ? current.wrapMode : wrapMode;
-				return (mode != WrapMode.Default && mode != WrapMode.Once) || Time.time - startTime < current.length;
-			}
-		}
-
-		public bool IsPlaying(string name)
-		{
-			return isPlaying && current.name == name;
-		}
-
-		public System.Collections.IEnumerator GetEnumerator()
-		{
-			return states.ToArray().GetEnumerator();
 		}
 
 		internal override Component cloneState()

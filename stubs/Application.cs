@@ -9,20 +9,14 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
 		Android = 11
 	}
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int levelCount { get { return Engine.levelCount; } }
 
 		// The scene is replaced at the end of the frame.
 		public static void LoadLevel(int index)
@@ -73,16 +67,6 @@ namespace UnityEngine
 		{
 			Engine.report("log " + message);
 		}
-
-		public static void LogWarning(object message)
-		{
-			Log(message);
-		}
-
-		public static void LogError(object message)
-		{
-			Log(message);
-		}
 	}
 
 	public static class Resources
@@ -119,11 +103,6 @@ namespace UnityEngine
 			prefs.Remove(key);
 		}
 
-		public static void DeleteAll()
-		{
-			prefs.Clear();
-		}
-
 		static T get<T>(string key, T defaultValue)
 		{
 			object v;
@@ -145,19 +124,9 @@ namespace UnityEngine
 			return get(key, 0f);
 		}
 
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return get(key, defaultValue);
-		}
-
 		public static string GetString(string key)
 		{
 			return get(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			return get(key, defaultValue);
 		}
 
 		public static void SetInt(string key, int value)
@@ -252,14 +221,7 @@ namespace UnityEngine
 
 	public enum iPhoneKeyboardType
 	{
-		Default,
-		ASCIICapable,
-		NumbersAndPunctuation,
-		URL,
-		NumberPad,
-		PhonePad,
-		NamePhonePad,
-		EmailAddress
+		Default
 	}
 
 	// The on-screen keyboard: Open shows it; the host types its text through Engine.typeText, which sets done.

@@ -20,16 +20,9 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1;
-		public bool mute { get; set; }
 
 		// Checked when the source starts (before the first Update), so a clip set just after AddComponent still plays.
-		public bool playOnAwake { get; set; } = true;
-
-		public bool isPlaying
-		{
-			get { return playing && clip != null && (loop || Time.time - startTime < clip.length); }
-		}
+		public bool playOnAwake { get; } = true;
 
 		public void Play()
 		{
@@ -44,24 +37,6 @@ namespace UnityEngine
 		public void Pause()
 		{
 			playing = false;
-		}
-
-		public void Stop()
-		{
-			playing = false;
-		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
-			if (clip != null)
-			{
-				Engine.report("sound " + clip.name);
-			}
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			PlayOneShot(clip);
 		}
 
 		internal override void start()

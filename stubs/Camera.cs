@@ -10,7 +10,6 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000;
-		public float depth { get; set; }
 
 		// The enabled camera on an active scene object tagged MainCamera.
 		public static Camera main
@@ -39,7 +38,6 @@ namespace UnityEngine
 		public float aspect
 		{
 			get { return aspectRatio > 0 ? aspectRatio : (float)Screen.width / Screen.height; }
-			set { aspectRatio = value; }
 		}
 
 		public Matrix4x4 projectionMatrix
@@ -50,11 +48,6 @@ namespace UnityEngine
 				projection = value;
 				customProjection = true;
 			}
-		}
-
-		public void ResetProjectionMatrix()
-		{
-			customProjection = false;
 		}
 
 		// The camera looks down +z of its transform; the view matrix flips z, as the engine's does.

@@ -8,11 +8,7 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public Renderer renderer { get { return go.renderer; } }
 		public Camera camera { get { return go.camera; } }
-		public Animation animation { get { return go.animation; } }
-		public AudioSource audio { get { return go.audio; } }
-		public Collider collider { get { return go.collider; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
 		public GUIText guiText { get { return go.guiText; } }
 
@@ -22,25 +18,9 @@ namespace UnityEngine
 			set { go.name = value; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		public Component GetComponent(System.Type type)
 		{
 			return go.GetComponent(type);
-		}
-
-		public Component[] GetComponents(System.Type type)
-		{
-			return go.GetComponents(type);
-		}
-
-		public Component[] GetComponentsInChildren(System.Type type)
-		{
-			return go.GetComponentsInChildren(type);
 		}
 
 		// The copy Instantiate makes of an engine component: its state, with deep copies where it owns data.
@@ -82,21 +62,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invoke(this, methodName, time);
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.cancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.cancelInvoke(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 
 		internal override void start()

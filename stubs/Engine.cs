@@ -68,7 +68,6 @@ namespace UnityEngine
 		internal static Camera mainCamera;
 
 		internal static bool building { get { return deferAwake; } }
-		internal static int levelCount { get { return sceneBuilds.Count; } }
 
 		public static void report(string line)
 		{
@@ -166,7 +165,7 @@ namespace UnityEngine
 			queuedTouches.Add(new Touch { fingerId = fingerId, phase = phase, position = position, deltaPosition = delta, deltaTime = frameTime, tapCount = 1 });
 		}
 
-		// Next frame GetKeyDown and GetKey are true; the frame after, GetKeyUp.
+		// Next frame GetKey is true; the frame after, GetKeyUp.
 		public static void pressKey(KeyCode key)
 		{
 			queuedKeys.Add(key);
@@ -395,11 +394,6 @@ namespace UnityEngine
 		internal static void invoke(MonoBehaviour target, string method, float time)
 		{
 			invokes.Add(new Timed { due = clock + time, target = target, method = method });
-		}
-
-		internal static void cancelInvoke(MonoBehaviour target, string method)
-		{
-			invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method));
 		}
 
 		// Due invokes, earliest first (in calling order when equal); they run on disabled behaviours too.

@@ -5,26 +5,12 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	[System.Serializable]
-	public class GUIStyleState
-	{
-		public Texture background;
-		public Color textColor = Color.black;
-	}
-
-	[System.Serializable]
 	public class GUIStyle
 	{
-		public string name = "";
-		public int fontSize;
-		public bool wordWrap;
-		public GUIStyleState normal = new GUIStyleState();
 	}
 
 	public class GUISkin : Object
 	{
-		public GUIStyle label = new GUIStyle { name = "label" };
-		public GUIStyle button = new GUIStyle { name = "button" };
-		public GUIStyle box = new GUIStyle { name = "box" };
 	}
 
 	public class GUITexture : Behaviour
@@ -43,7 +29,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return mat ?? (mat = new Material()); }
-			set { mat = value; }
 		}
 
 		internal override Component cloneState()
@@ -168,11 +153,6 @@ namespace UnityEngine
 		}
 
 		// Cells are laid out xCount to a row, filling the rect; returns the index of the cell clicked, else selected.
-		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount)
-		{
-			return SelectionGrid(position, selected, texts, xCount, null);
-		}
-
 		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style)
 		{
 			int cols = Mathf.Max(1, xCount), rows = Mathf.Max(1, (texts.Length + cols - 1) / cols);

@@ -10,24 +10,12 @@ namespace UnityEngine
 		bool activeSelf = true;
 		string objectTag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
 			isAsset = Engine.buildingAssets;
 			Engine.register(this);
 			transform = (Transform)attach(new Transform());
-		}
-
-		public GameObject(string name, params System.Type[] components) : this(name)
-		{
-			foreach (System.Type t in components)
-			{
-				AddComponent(t);
-			}
 		}
 
 		public Transform transform { get; private set; }
@@ -42,9 +30,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return find<Renderer>(); } }
 		public Camera camera { get { return find<Camera>(); } }
-		public Animation animation { get { return find<Animation>(); } }
-		public AudioSource audio { get { return find<AudioSource>(); } }
-		public Collider collider { get { return find<Collider>(); } }
 		public GUITexture guiTexture { get { return find<GUITexture>(); } }
 		public GUIText guiText { get { return find<GUIText>(); } }
 
@@ -190,12 +175,6 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.scene.FindAll(go => go.active && !go.destroyed && go.objectTag == tag).ToArray();
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
 		}
 	}
 }

@@ -14,14 +14,8 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
-		Home = 278,
-		LeftShift = 304,
-		Menu = 319
+		LeftShift = 304
 	}
 
 	public struct Touch
@@ -41,19 +35,8 @@ namespace UnityEngine
 
 		// Bottom-left based, in pixels, as the engine's touches are.
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-		public static int touchCount { get { return current.Length; } }
-
-		public static Touch GetTouch(int index)
-		{
-			return current[index];
-		}
 
 		public static Vector3 acceleration { get { return Engine.acceleration; } }
-
-		public static bool GetKeyDown(KeyCode key)
-		{
-			return keysDown.Contains(key);
-		}
 
 		public static bool GetKey(KeyCode key)
 		{

@@ -39,8 +39,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Matrix4x4 identity => Scale(Vector3.one);
-
 		public static Matrix4x4 Scale(Vector3 s)
 		{
 			Matrix4x4 m = new Matrix4x4();
@@ -72,17 +70,6 @@ namespace UnityEngine
 			m[2, 3] = 2f * far * near / (near - far);
 			m[3, 2] = -1f;
 			return m;
-		}
-
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 t = new Matrix4x4();
-				for (int i = 0; i < 16; i++)
-					t[i >> 2, i & 3] = this[i & 3, i >> 2];
-				return t;
-			}
 		}
 
 		// Gauss-Jordan elimination with partial pivoting; a singular matrix gives the zero matrix.
@@ -148,7 +135,6 @@ namespace UnityEngine
 			return (Vector3)v / v.w;
 		}
 
-		public Vector3 MultiplyPoint3x4(Vector3 p) => (Vector3)(c0 * p.x + c1 * p.y + c2 * p.z + c3);
 		public Vector3 MultiplyVector(Vector3 v) => (Vector3)(c0 * v.x + c1 * v.y + c2 * v.z);
 	}
 }

@@ -18,11 +18,6 @@ namespace UnityEngine
 			return (object)o == null || o.destroyed;
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !gone(o);
-		}
-
 		public static bool operator ==(Object a, Object b)
 		{
 			if (gone(a) || gone(b))
@@ -45,11 +40,6 @@ namespace UnityEngine
 		public override int GetHashCode()
 		{
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().FullName + ")";
 		}
 
 		public static Object Instantiate(Object original)

@@ -1,6 +1,4 @@
 // Stand-in for the engine: a rotation quaternion (Euler angles in the engine's Z, X, Y order).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Quaternion
@@ -105,17 +103,6 @@ namespace UnityEngine
 			return Mix(a, b, 1f - t, Dot(a, b) < 0f ? -t : t);
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float d = Dot(a, b), sign = d < 0f ? -1f : 1f;
-			d = Mathf.Abs(d);
-			if (d > 0.9995f)
-				return Mix(a, b, 1f - t, sign * t);
-			float th = Mathf.Acos(d), s = Mathf.Sin(th);
-			return Mix(a, b, Mathf.Sin((1f - t) * th) / s, sign * Mathf.Sin(t * th) / s);
-		}
-
 		static Quaternion Mix(Quaternion a, Quaternion b, float wa, float wb)
 		{
 			return Norm(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
@@ -141,11 +128,5 @@ namespace UnityEngine
 			Vector3 u = new Vector3(q.x, q.y, q.z), t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-		public override bool Equals(object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-		public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2 ^ w.GetHashCode() >> 1;
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the engine: a rectangle (GUI rects are top-left based, GUITexture insets bottom-left based).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Rect
@@ -19,20 +17,9 @@ namespace UnityEngine
 		public float yMin => y;
 		public float xMax => x + width;
 		public float yMax => y + height;
-		public Vector2 position => new Vector2(x, y);
 		public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
 
 		public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 		public bool Contains(Vector3 p) => Contains((Vector2)p);
-
-		public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
-		public static bool operator !=(Rect a, Rect b) => !(a == b);
-		public override bool Equals(object o) => o is Rect r && this == r;
-		public override int GetHashCode() => x.GetHashCode() ^ width.GetHashCode() << 2 ^ y.GetHashCode() >> 2 ^ height.GetHashCode() >> 1;
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-		}
 	}
 }

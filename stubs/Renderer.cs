@@ -19,12 +19,6 @@ namespace UnityEngine
 			set { mat = value; }
 		}
 
-		public Material sharedMaterial
-		{
-			get { return material; }
-			set { mat = value; }
-		}
-
 		// World bounds: the local centre moved with the transform, the local size scaled by lossyScale.
 		public Bounds bounds
 		{
@@ -64,7 +58,6 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
 	}
 
 	public class MeshFilter : Component
@@ -74,12 +67,6 @@ namespace UnityEngine
 		public Mesh mesh
 		{
 			get { return meshData ?? (meshData = new Mesh()); }
-			set { meshData = value; }
-		}
-
-		public Mesh sharedMesh
-		{
-			get { return mesh; }
 			set { meshData = value; }
 		}
 
@@ -102,19 +89,11 @@ namespace UnityEngine
 			set { verts = (Vector3[])value.Clone(); }
 		}
 
-		public Vector3[] normals
-		{
-			get { return (Vector3[])norms.Clone(); }
-			set { norms = (Vector3[])value.Clone(); }
-		}
-
 		public int[] triangles
 		{
 			get { return (int[])tris.Clone(); }
 			set { tris = (int[])value.Clone(); }
 		}
-
-		public int vertexCount { get { return verts.Length; } }
 
 		// Per vertex, the normalised sum of its triangles' normals; straight up when there are no triangles.
 		public void RecalculateNormals()
@@ -162,7 +141,6 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset
 		{
 			get { return GetTextureOffset("_MainTex"); }
-			set { SetTextureOffset("_MainTex", value); }
 		}
 
 		public void SetTextureOffset(string propertyName, Vector2 offset)

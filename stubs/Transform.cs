@@ -5,11 +5,10 @@ namespace UnityEngine
 {
 	public enum Space
 	{
-		World,
 		Self
 	}
 
-	public class Transform : Component, System.Collections.IEnumerable
+	public class Transform : Component
 	{
 		Vector3 localPos = Vector3.zero;
 		Quaternion localRot = Quaternion.identity;
@@ -56,50 +55,16 @@ namespace UnityEngine
 			get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles
-		{
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
-
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
 		}
-
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		// Setting the parent keeps the world position, rotation and scale, as the engine does.
 		public Transform parent
 		{
 			get { return parentTransform; }
 			set { setParent(value, true); }
-		}
-
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
-		public Transform Find(string name)
-		{
-			return children.Find(t => t.name == name);
-		}
-
-		public System.Collections.IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
 		}
 
 		internal void setParent(Transform p, bool keepWorld)
@@ -135,17 +100,6 @@ namespace UnityEngine
 			return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 		}
 
-		public Matrix4x4 localToWorldMatrix
-		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.TRS(localPos, localRot, localScl);
-				return parentTransform == null ? m : parentTransform.localToWorldMatrix * m;
-			}
-		}
-
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			point = localPos + localRot * Vector3.Scale(localScl, point);
@@ -164,26 +118,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 		}
 
 		public void Rotate(Vector3 eulerAngles)
@@ -208,11 +142,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Rotate(Vector3 axis, float angle)
-		{
-			localRot = localRot * Quaternion.AngleAxis(angle, axis);
-		}
-
 		public void LookAt(Vector3 worldPosition)
 		{
 			LookAt(worldPosition, Vector3.up);
@@ -225,11 +154,6 @@ namespace UnityEngine
 			{
 				rotation = Quaternion.LookRotation(direction, worldUp);
 			}
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position, Vector3.up);
 		}
 	}
 }
