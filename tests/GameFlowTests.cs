@@ -4,18 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class GameFlowTests
 {
-	const string count = "label 156,0 64x24 ", weight = "label 246,0 64x24 ", message = "label 320,60 140x80 ";
-
-	// the text a HUD label shows
-	static string read(string screen, string label)
-	{
-		int at = screen.IndexOf(label + "\"") + label.Length + 1;
-		return screen.Substring(at, screen.IndexOf('"', at) - at);
-	}
-
 	// turns the diver toward the prey (the nearest live one if none is given) and presses Fire
 	static string catchFish(Play play, Prey prey = null)
 	{

@@ -8,6 +8,10 @@ using Xunit;
 
 public class Play : IDisposable
 {
+	// the HUD's labels on screen
+	public const string count = "label 156,0 64x24 ", weight = "label 246,0 64x24 ", lives = "label 310,0 64x24 ",
+		depth = "label 196,230 48x32 ", health = "label 196,264 48x32 ", message = "label 320,60 140x80 ";
+
 	public Shell shell;
 	public string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 
@@ -50,6 +54,13 @@ public class Play : IDisposable
 	public string enterLevel(int level)
 	{
 		return run("tap New Game", "tap Levels", "tap " + level, "tap Start", "wait 5");
+	}
+
+	// the text a label shows
+	public static string read(string screen, string label)
+	{
+		int at = screen.IndexOf(label + "\"") + label.Length + 1;
+		return screen.Substring(at, screen.IndexOf('"', at) - at);
 	}
 
 	public void Dispose()

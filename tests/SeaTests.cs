@@ -3,17 +3,14 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class SeaTests
 {
-	const string count = "label 156,0 64x24 ", weight = "label 246,0 64x24 ", lives = "label 310,0 64x24 ",
-		depth = "label 196,230 48x32 ", health = "label 196,264 48x32 ", message = "label 320,60 140x80 ";
-
 	// the number a HUD label shows
-	static float read(string screen, string label)
+	static float number(string screen, string label)
 	{
-		int at = screen.IndexOf(label + "\"") + label.Length + 1;
-		return float.Parse(screen.Substring(at, screen.IndexOf('"', at) - at));
+		return float.Parse(read(screen, label));
 	}
 
 	static float distance(Fish fish)
@@ -61,7 +58,7 @@ public class SeaTests
 			Assert.InRange(swum, 8, 14);
 			play.run("hold 70 205 10", "hold 110 250 10");
 			Assert.InRange(Player.current.rotation.eulerAngles.y, 10, 90);
-			Assert.InRange(read(play.run("screen"), depth), 30, 44);
+			Assert.InRange(number(play.run("screen"), depth), 30, 44);
 			play.run("wait 20");
 			Vector3 still = Player.current.position;
 			play.run("wait 20");
@@ -116,7 +113,7 @@ public class SeaTests
 			Assert.Equal(new int[] { 1, 0 }, new int[] { caught, missed });
 			string screen = play.run("screen");
 			Assert.Contains(count + "\"1\"", screen);
-			Assert.Equal((int)(fishWeight * 10) / 10f, read(screen, weight));
+			Assert.Equal((int)(fishWeight * 10) / 10f, number(screen, weight));
 
 			shootNothing(play);
 			Assert.Equal(new int[] { 1, 1 }, new int[] { caught, missed });
