@@ -70,7 +70,7 @@ public class Player : AObject, Storage
 	
 	bool isUnderwater
 	{
-		get { return position.y < Map.water; }
+		get { return Map.updatePlayerPosition(position) == Map.PlayerPosition.UnderWater; }
 	}
 	
 	protected override void onAwake()
@@ -90,7 +90,7 @@ public class Player : AObject, Storage
 	{
 		GameMenu.show = false;
 		HUD.showJoystick = Options.controlType == Options.ControlType.Joystick;
-		AmbientSound.clip = isUnderwater ? AmbientSound.Clip.Underwater : AmbientSound.Clip.Surface;
+		onPlayerPositionChange(Map.updatePlayerPosition(position));
 		
 		HUD.joystick.onPressed += delegate(Vector2 vector) {
 			stick = vector / JOYSTICK_RADIUS;
@@ -297,7 +297,7 @@ public class Player : AObject, Storage
 				HUD.statistic.lives = int.Parse(data[3]);
 				HUD.statistic.unpacking(data[4]);
 				
-				AmbientSound.clip = isUnderwater ? AmbientSound.Clip.Underwater : AmbientSound.Clip.Surface;
+				onPlayerPositionChange(Map.updatePlayerPosition(position));
 			}
 		}
 	}
