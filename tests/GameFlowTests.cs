@@ -38,7 +38,7 @@ public class GameFlowTests
 
 			string posted = play.run("tap Post", "wait 20");
 			Assert.Contains("post appID=", posted);
-			Assert.Contains("message=is playing Speargun Hunter 3D!\nCaught 1 fish", posted);
+			Assert.Contains("Caught 1 fish and total weight of " + HUD.statistic.weightText + "Lbs.", posted);
 			Assert.Contains("\"You have unlocked a bonus fish successfully.\"", play.run("screen"));
 			screen = play.run("tap Ok", "screen");
 			Assert.Contains("text TotalNumber \"Total Number : 1\"", screen);
@@ -119,6 +119,29 @@ public class GameFlowTests
 			}
 			catchFish(play);
 			Assert.Contains("text Start \"Continue\"", play.run("wait 60", "screen"));
+		}
+	}
+
+	[Fact]
+	public void ADiverLeftDeadResumesAtTheGameOverDialogAndAnEndedGameIsNotKept()
+	{
+		using (Play play = new Play())
+		{
+			play.run("tap Options", "tap 30 s", "tap Back");
+			play.enterLevel(1);
+			play.run("wait 850", "key escape", "wait 5", "tap Resume Game", "wait 40");
+			string screen = play.run("screen");
+			Assert.Contains("\"Continue\"", screen);
+			Assert.Equal("2", HUD.statistic.livesText);
+			screen = play.run("tap Continue", "wait 20", "screen");
+			Assert.Contains(lives + "\"2\"", screen);
+			Assert.Contains(health + "\"100\"", screen);
+
+			Player.current.hit(100);
+			play.run("wait 30", "tap Exit", "key escape", "wait 5");
+			Assert.DoesNotContain("Resume Game", play.run("screen"));
+			play.restart();
+			Assert.DoesNotContain("Resume Game", play.run("screen"));
 		}
 	}
 
@@ -211,8 +234,12 @@ public class GameFlowTests
 			Player.current.position = shark.position + shark.forward * 6;
 			Assert.Contains("sound bite", play.run("wait 5"));
 
-			Assert.Contains("sound Surface", play.run("hold 70 205 30", "hold 70 250 60"));
-			Assert.Contains("sound Underwater", play.run("hold 70 295 40", "hold 70 250 20"));
+			string surfacing = play.run("hold 70 205 30", "hold 70 250 60");
+			Assert.Contains("sound Surface", surfacing);
+			Assert.Single(surfacing.Split('\n'), line => line == "sound oxygen");
+			string diving = play.run("hold 70 295 40", "hold 70 250 20");
+			Assert.Contains("sound Underwater", diving);
+			Assert.DoesNotContain("sound oxygen", diving);
 		}
 	}
 

@@ -125,6 +125,8 @@ public class SeaTests
 			Assert.Equal(new int[] { 1, 3 }, new int[] { caught, missed });
 			shoot(play, shark);
 			Assert.Equal(new int[] { 2, 3 }, new int[] { caught, missed });
+			shoot(play, shark); // the dying predator is caught once
+			Assert.Equal(new int[] { 2, 4 }, new int[] { caught, missed });
 			Assert.Contains(count + "\"2\"", play.run("screen"));
 
 			screen = play.run("tap Back", "tap Gallery", "screen");
@@ -446,6 +448,11 @@ public class SeaTests
 			Assert.Contains("button 121,200 238x32 \"Continue\"", screen);
 			Assert.Contains("button 121,240 238x32 \"Exit\"", screen);
 			Assert.True(Game.pause);
+			// the dead diver's Fire, Boost and Back, under the dialog, do nothing
+			string output = play.run("tap 415 255", "tap 425 160", "tap 28 28", "screen");
+			Assert.DoesNotContain("sound shot", output);
+			Assert.DoesNotContain("sound boost", output);
+			Assert.DoesNotContain("Main Menu", output);
 
 			screen = play.run("tap Continue", "wait 20", "screen");
 			Assert.False(Game.pause);

@@ -82,6 +82,8 @@ public class Player : AObject, Storage
 		
 		Map.onPlayerPositionChange -= onPlayerPositionChange;
 		Map.onPlayerPositionChange += onPlayerPositionChange;
+		Map.onPlayerPositionChange -= onSurface;
+		Map.onPlayerPositionChange += onSurface;
 		
 		HUD.statistic.lives = LIVES;
 	}
@@ -101,16 +103,19 @@ public class Player : AObject, Storage
 		};
 		HUD.buttonFire.onClicked += fire;
 		HUD.buttonBoost.onClicked += delegate {
-			if(boost <= 0)
+			if(boost <= 0 && !isDead)
 			{
 				boost = BOOST_TIME;
 				SoundManager.playOnce(SoundManager.Clip.Boost);
 			}
 		};
 		HUD.buttonBack.onClicked += delegate {
-			Game.pause = true;
-			HUD.show = false;
-			GameMenu.show = true;
+			if(!isDead)
+			{
+				Game.pause = true;
+				HUD.show = false;
+				GameMenu.show = true;
+			}
 		};
 		GameMenu.buttonBack.onClicked += delegate {
 			GameMenu.show = false;
@@ -171,6 +176,11 @@ public class Player : AObject, Storage
 	
 	void fire()
 	{
+		if(isDead)
+		{
+			return;
+		}
+		
 		SoundManager.playOnce(SoundManager.Clip.Shot);
 		
 		Fish target = null;
@@ -181,7 +191,7 @@ public class Player : AObject, Storage
 			Vector3 vector = fish.position - position;
 			float angle = Vector3.Angle(forward, vector);
 			
-			if(vector.magnitude < REACH && angle < nearest)
+			if(fish.enabled && vector.magnitude < REACH && angle < nearest)
 			{
 				target = fish;
 				nearest = angle;
@@ -264,6 +274,7 @@ public class Player : AObject, Storage
 			onExit();
 		}
 		
+		Destroy(FindObjectOfType(typeof(DataStorage)));
 		Game.pause = true;
 		HUD.show = false;
 		GameMenu.showGallary();
@@ -272,6 +283,14 @@ public class Player : AObject, Storage
 	static void onPlayerPositionChange(Map.PlayerPosition arg)
 	{
 		AmbientSound.clip = arg == Map.PlayerPosition.UnderWater ? AmbientSound.Clip.Underwater : AmbientSound.Clip.Surface;
+	}
+	
+	static void onSurface(Map.PlayerPosition arg)
+	{
+		if(arg == Map.PlayerPosition.AboveWater)
+		{
+			SoundManager.playOnce(SoundManager.Clip.Oxygen);
+		}
 	}
 	
 	public void save()
@@ -298,6 +317,13 @@ public class Player : AObject, Storage
 				HUD.statistic.unpacking(data[4]);
 				
 				onPlayerPositionChange(Map.updatePlayerPosition(position));
+				
+				if(health <= 0)
+				{
+					isDead = true;
+					HUD.fadeOut(FADE);
+					Invoke("gameOver", FADE);
+				}
 			}
 		}
 	}
