@@ -235,11 +235,16 @@ public class Player : AObject, Storage
 		
 		if(health <= 0 && !isDead)
 		{
-			isDead = true;
 			HUD.statistic.lives--;
-			HUD.fadeOut(FADE);
-			Invoke("gameOver", FADE);
+			die();
 		}
+	}
+	
+	void die()
+	{
+		isDead = true;
+		HUD.fadeOut(FADE);
+		Invoke("gameOver", FADE);
 	}
 	
 	void gameOver()
@@ -320,9 +325,7 @@ public class Player : AObject, Storage
 				
 				if(health <= 0)
 				{
-					isDead = true;
-					HUD.fadeOut(FADE);
-					Invoke("gameOver", FADE);
+					die();
 				}
 			}
 		}
