@@ -21,7 +21,7 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 
-		// Checked when the source starts (before the first Update), so a clip set just after AddComponent still plays.
+		// Checked when the source wakes, as it is added: a clip set after AddComponent waits for Play.
 		public bool playOnAwake { get; } = true;
 
 		public void Play()
@@ -39,7 +39,7 @@ namespace UnityEngine
 			playing = false;
 		}
 
-		internal override void start()
+		internal override void awake()
 		{
 			if (playOnAwake && !playing)
 			{

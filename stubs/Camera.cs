@@ -50,6 +50,12 @@ namespace UnityEngine
 			}
 		}
 
+		// Back to the projection from the field of view and clip planes.
+		public void ResetProjectionMatrix()
+		{
+			customProjection = false;
+		}
+
 		// The camera looks down +z of its transform; the view matrix flips z, as the engine's does.
 		public Matrix4x4 worldToCameraMatrix
 		{

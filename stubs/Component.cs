@@ -32,6 +32,11 @@ namespace UnityEngine
 			return c;
 		}
 
+		// Runs when the component wakes: on an active object, when it is added or first activated.
+		internal virtual void awake()
+		{
+		}
+
 		// Runs once before the first Update, while enabled on an active object.
 		internal virtual void start()
 		{
@@ -62,6 +67,11 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invoke(this, methodName, time);
+		}
+
+		internal override void awake()
+		{
+			Engine.send(this, Engine.Message.Awake);
 		}
 
 		internal override void start()

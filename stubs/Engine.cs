@@ -380,11 +380,7 @@ namespace UnityEngine
 				if (!c.awoken && !c.destroyed && go.active)
 				{
 					c.awoken = true;
-					var mb = c as MonoBehaviour;
-					if (mb != null)
-					{
-						send(mb, Message.Awake);
-					}
+					c.awake();
 				}
 			}
 		}

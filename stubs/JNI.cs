@@ -109,6 +109,8 @@ namespace UnityEngine
 
 		public static IntPtr NewObject(IntPtr cls, int ctorId, params IntPtr[] args) => handle(call(cls, ctorId, args, false));
 		public static IntPtr NewGlobalRef(IntPtr obj) => obj;
+		// A global reference is the object's own handle here, so deleting it leaves the object in place.
+		public static void DeleteGlobalRef(IntPtr obj) { }
 		public static IntPtr NewStringUTF(string s) => handle(s);
 		public static IntPtr CallObjectMethod(IntPtr obj, int methodId, params IntPtr[] args) => handle(call(obj, methodId, args, false));
 		public static int CallStaticIntMethod(IntPtr cls, int methodId, params IntPtr[] args) => (int)call(cls, methodId, args, true);

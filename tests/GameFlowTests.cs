@@ -122,6 +122,31 @@ public class GameFlowTests
 		}
 	}
 
+	static Prey nearestOf(System.Func<Fish.Type, bool> kind)
+	{
+		return Map.preys.Where(p => p.enabled && kind(p.type)).OrderBy(p => Vector3.Distance(p.position, Player.current.position)).First();
+	}
+
+	[Fact]
+	public void AResumedTaskKeepsTheKindsItHasCounted()
+	{
+		using (Play play = new Play())
+		{
+			Game.levelComplete(1);
+			play.restart();
+			play.enterLevel(3);
+			Prey first = nearestOf(t => true);
+			Fish.Type kind = first.type;
+			catchFish(play, first);
+			play.run("tap Back", "tap Main Menu", "wait 5", "tap Resume Game", "wait 5");
+			catchFish(play, nearestOf(t => t == kind));
+			Assert.IsType<Task2>(Task.current);
+			Assert.Contains("Fish types: 1", Task.current.description);
+			catchFish(play, nearestOf(t => t != kind));
+			Assert.Null(Task.current);
+		}
+	}
+
 	[Fact]
 	public void ADiverLeftDeadResumesAtTheGameOverDialogAndAnEndedGameIsNotKept()
 	{

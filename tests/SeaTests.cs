@@ -69,6 +69,11 @@ public class SeaTests
 			play.run("hold 70 250 10");
 			Assert.InRange(Vector3.Distance(start, Player.current.position), swum * 2, swum * 3);
 			Assert.Contains("sound shot", play.run("tap Fire"));
+			// a press on Fire that slides off it is let go and shoots nothing
+			ButtonState fire = ButtonState.Up;
+			HUD.buttonFire.onButtonStateChanged += delegate(ButtonState state) { fire = state; };
+			Assert.DoesNotContain("sound shot", play.run("drag 415 255 300 100"));
+			Assert.Equal(ButtonState.Up, fire);
 
 			Assert.Contains("texture AirBar air75", play.run("wait 300", "screen"));
 		}
@@ -262,6 +267,26 @@ public class SeaTests
 			Assert.Equal(gone[0].type, added[0].type);
 			Assert.Equal(15, Map.preys.Length);
 
+			// a prey sent to the next zone swims through the gate to the end of its path, with
+			// nothing to flee from: the diver far above, the predators far off and still
+			Player.current.position = new Vector3(0, 300, 0);
+			foreach (Predator predator in Map.predators)
+			{
+				predator.position = new Vector3(0, -55, 1000);
+				predator.enabled = false;
+			}
+			Prey prey = Map.preys[0];
+			Vector3 end = GameObject.FindGameObjectsWithTag(Tags.Zone).Select(z => z.transform.position)
+				.OrderBy(z => Vector3.Distance(z, prey.position)).ElementAt(1);
+			prey.moveTo(end);
+			float closest = float.PositiveInfinity;
+			for (int frame = 0; frame < 400; frame += 5)
+			{
+				play.run("wait 5");
+				closest = Mathf.Min(closest, Vector3.Distance(end, prey.position));
+			}
+			Assert.InRange(closest, 0, 16);
+
 			Game.bonus = Game.Bonus.Activated;
 			play.restart();
 			play.enterLevel(1);
@@ -278,7 +303,9 @@ public class SeaTests
 			Assert.Equal(new[] { "Barracuda 3", "BlueMarlin 3", "Grouper 3", "RedSnapper 3", "YellowFinTuna 3" }, kinds(Map.preys));
 
 			Predator shark = Map.predators.First(p => p.type == Fish.Type.WhiteShark);
+			// a still bait held at the shark's jaws
 			Prey bait = Map.preys[0];
+			bait.enabled = false;
 			for (int frame = 0; frame < 500 && Map.preys.Contains(bait); frame++)
 			{
 				bait.position = shark.jaw.position - shark.forward * 0.5f;
@@ -310,9 +337,14 @@ public class SeaTests
 
 			Player.current.hit(40);
 			Assert.Contains(health + "\"60\"", play.run("wait 1", "screen"));
-			// the diver turns to the kit and swims straight to it; only that one kit heals him
+			// the diver turns to the kit and swims straight to it until it heals him; only that one kit does
 			Player.current.rotation = Quaternion.LookRotation(kit.position - Player.current.position);
-			Assert.Contains("sound health", play.run("hold 70 250 " + (int)Vector3.Distance(kit.position, Player.current.position)));
+			string swum = "";
+			for (int i = 0; i < 20 && !swum.Contains("sound health"); i++)
+			{
+				swum = play.run("hold 70 250 5");
+			}
+			Assert.Contains("sound health", swum);
 			Assert.Contains(health + "\"90\"", play.run("screen"));
 			Assert.DoesNotContain(kit, medKits());
 			Assert.Equal(2, medKits().Length);

@@ -82,6 +82,7 @@ public class Facebook : MonoBehaviour {
 		IntPtr fp = JNI.FindClass("com/sm/plugins/FacebookFacade");
 		int Post_ID = JNI.GetStaticMethodID(fp,"Post", "(Landroid/app/Activity;Lcom/sm/plugins/FacebookSettings;)V");
 		JNI.CallStaticVoidMethod(fp, Post_ID, actObj, settings);
+		JNI.DeleteGlobalRef(settingsObj);
 		}else Debug.Log("Facebook.post("+msg+")");
 	}//post
 	

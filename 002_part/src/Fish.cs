@@ -255,10 +255,6 @@ public class Fish : AObject
 		{
 			rallyPoint.position = (Vector3)path[0];
 			path.RemoveAt(0);
-			if (path.Count == 0)
-			{
-				moveTo(Map.randomPointOnMap(position));
-			}
 		}
 		else
 		{

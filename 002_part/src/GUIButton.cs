@@ -227,14 +227,16 @@ public class GUIButton : MonoBehaviour, GUIEvent {
       case TouchPhase.Ended:
       case TouchPhase.Canceled:
         if (isFocused) {
+          // Up is reported unless dragging out already did so (only a pressed texture is undone).
+          bool down = onPressedTexture == null || btTexture.texture == onPressedTexture;
           btTexture.texture = highlighting && highlightingTexture != null ? highlightingTexture : defaultTexture;
+          if (down && onButtonStateChanged != null) {
+            onButtonStateChanged(ButtonState.Up);
+          }
 
-          // The click fires only when the release lies inside the hit rect, so sliding off cancels
-          // it; focus is cleared either way.
-          if (getRect().Contains(position)) {
-            if (onButtonStateChanged != null) {
-              onButtonStateChanged(ButtonState.Up);
-            }
+          // The click fires only when the touch ends inside the hit rect, so sliding off or a
+          // cancelled touch does not click; focus is cleared either way.
+          if (phase == TouchPhase.Ended && getRect().Contains(position)) {
             if (onClicked != null) {
               if (!disableClickSound) {
                 SoundManager.playOnce(SoundManager.Clip.Click);

@@ -1,8 +1,8 @@
 /*
  * Draws a grid of IMGUI text buttons inside the area of the GameObject's GUITexture, which itself
  * is hidden. Each index is drawn as a button, or as a label when its state is Disable, and clicks
- * report the index through onClicked. removeButton rebuilds the rects from the new text count,
- * while buttonsState keeps the length set in Awake.
+ * report the index through onClicked. removeButton rebuilds the rects from the new text count
+ * and drops the removed button's state, so the later states move with their texts.
  */
 using UnityEngine;
 using System.Collections;
@@ -85,11 +85,11 @@ public class GUIButtonsGrid : MonoBehaviour {
     if (size == Vector2.zero) {
       // With no fixed size the cells share the area: width 300, 3 columns and offset x 5 give
       // 300/3 - 10 = 90 pixels per button.
-      size = new Vector2(r.width / cols - offset.x * 2, r.height / (count / cols) - offset.y * 2);
+      size = new Vector2(r.width / cols - offset.x * 2, r.height / ((count + cols - 1) / cols) - offset.y * 2);
     } else {
       // With a fixed size, the grid height is the row count times the padded cell height, and the
       // grid is centred vertically in the area.
-      float height = (size.y + offset.y * 2) * (count / cols);
+      float height = (size.y + offset.y * 2) * ((count + cols - 1) / cols);
 
       r.y += r.height / 2 - height / 2;
       r.height = height;
@@ -127,6 +127,7 @@ public class GUIButtonsGrid : MonoBehaviour {
     System.Collections.ArrayList arrList = new System.Collections.ArrayList(buttonsText);
     // RemoveAt throws for an index outside the list.
     arrList.RemoveAt(index);
+    removeButtonState(index);
 
     buttonsText = (string[])arrList.ToArray(typeof(string));
     buttonsRect = createButtonsRect(buttonsText.Length);
@@ -137,11 +138,18 @@ public class GUIButtonsGrid : MonoBehaviour {
     for (int i=0; i < buttonsText.Length; i++) {
       if (buttonsText[i] == name) {
         arrList.RemoveAt(i);
+        removeButtonState(i);
         break;
       }
     }
 
     buttonsText = (string[])arrList.ToArray(typeof(string));
     buttonsRect = createButtonsRect(buttonsText.Length);
+  }
+
+  private void removeButtonState(int index) {
+    System.Collections.ArrayList stateList = new System.Collections.ArrayList(buttonsState);
+    stateList.RemoveAt(index);
+    buttonsState = (ButtonState[])stateList.ToArray(typeof(ButtonState));
   }
 }

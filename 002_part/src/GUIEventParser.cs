@@ -2,8 +2,8 @@
  * Routes touches, or mouse clicks in the macOS editor, to registered GUIEvent elements by hit
  * rect. Elements are tried in ascending getPriority order, and routing stops at the first one that
  * accepts the event. On devices, a finger that lands on an element stays bound to it in fingers
- * until that touch ends, so later phases go there even outside its rect. All state is static and
- * set up in Awake.
+ * until that touch ends or is cancelled, or the element is removed, so later phases go there even
+ * outside its rect. All state is static and set up in Awake.
  */
 using UnityEngine;
 using System.Collections;
@@ -126,11 +126,11 @@ public class GUIEventParser : MonoBehaviour {
       foreach (Touch touch in Input.touches) {
         if (touch.fingerId < FINGERS) {
           // A bound finger receives every phase without a rect test, and its binding is cleared
-          // when the touch ends.
+          // when the touch ends or is cancelled.
           if (fingers[touch.fingerId] != null) {
             fingers[touch.fingerId].setEvent(touch.fingerId, touch.phase, touch.position, touch.deltaPosition);
 
-            if (touch.phase == TouchPhase.Ended) {
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
               fingers[touch.fingerId] = null;
             }
           } else {
@@ -142,7 +142,7 @@ public class GUIEventParser : MonoBehaviour {
                     // missed every element is tested against the rects again on each later phase.
                     fingers[touch.fingerId] = element;
 
-                    if (touch.phase == TouchPhase.Ended) {
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                       fingers[touch.fingerId] = null;
                     }
                     break;
@@ -172,6 +172,12 @@ public class GUIEventParser : MonoBehaviour {
       System.Collections.ArrayList arrList = new System.Collections.ArrayList(elements);
       arrList.Remove(arg);
       elements = (GUIEvent[])arrList.ToArray(typeof(GUIEvent));
+
+      for (int i = 0; i < fingers.Length; i++) {
+        if (fingers[i] == arg) {
+          fingers[i] = null;
+        }
+      }
     }
   }
 

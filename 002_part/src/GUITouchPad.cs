@@ -162,7 +162,7 @@ public class GUITouchPad : MonoBehaviour, GUIEvent{
 				}
 				break;
 			case TouchPhase.Canceled:
-				if(onTouchCanceled != null)
+				if(onTouchCanceled != null && touches.get(fingerId) != null)
 					onTouchCanceled(touches.get(fingerId).gameObject);
 				touches.remove(fingerId);
 				break;

@@ -170,7 +170,7 @@ public class Highscores : MenuElement
 		{
 			string result = string.Empty;
 			
-			result += name + separator;
+			result += name.Replace(separator, string.Empty).Replace(Highscores.separator, string.Empty) + separator;
 			result += count.ToString() + separator;
 			result += weight.ToString(); 
 			

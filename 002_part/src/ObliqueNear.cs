@@ -16,6 +16,7 @@ using UnityEngine;
 	void OnPreCull() {
 		if( gameObject.active )
 		{
+			camera.ResetProjectionMatrix();
 			Matrix4x4 obliqueProjection = camera.projectionMatrix;
 			
 			var viewSpacePlane = camera.worldToCameraMatrix.MultiplyPoint(plane.position);

@@ -68,6 +68,7 @@ public class SoundManager : MonoBehaviour {
 			} 
 			AudioSource source = (AudioSource) obj.AddComponent(typeof(AudioSource));
         	source.clip = audioClip;
+			source.Play();
 			return source;
 		}
 		return null;

@@ -9,7 +9,7 @@ public class SpawnerTest : MonoBehaviour {
 
 	public Vector3 randomPoint {
 		get {
-			return new Vector3(
+			return transform.position + new Vector3(
 				Random.Range( -cubeSize.x, cubeSize.x ),
 				Random.Range( -cubeSize.y, cubeSize.y ),
 				Random.Range( -cubeSize.z, cubeSize.z )

@@ -82,4 +82,18 @@ public class Task : MonoBehaviour {
 
 	public virtual void unpacking(string data)
 	{}
+
+	protected string packingTypes(bool[] types)
+	{
+		string data = string.Empty;
+		foreach(bool type in types)
+			data += type ? "1" : "0";
+		return data;
+	}
+
+	protected void unpackingTypes(bool[] types, string data)
+	{
+		for(int i = 0; i < types.Length; i++)
+			types[i] = data[i] == '1';
+	}
 }

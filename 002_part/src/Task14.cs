@@ -67,19 +67,21 @@ public class Task14 : Task
 		string data = string.Empty;
 		data += timer + seporator;
 		data += count + seporator;
-		data += shots;
+		data += shots + seporator;
+		data += packingTypes(types);
 		return data;
 	}
 
 	public override void unpacking(string data)
 	{
 		string[] items = data.Split(seporator[0]);
-		if(items.Length == 3)
+		if(items.Length == 4)
 		{
 			int index = 0;
 			timer = float.Parse(items[index++]);
 			count = int.Parse(items[index++]);
 			shots = int.Parse(items[index++]);
+			unpackingTypes(types, items[index++]);
 		}
 	}
 }

@@ -1,7 +1,8 @@
 /*
  * Runs a timed challenge to catch two different kinds of prey within 60 seconds, scaled by
  * difficulty. Catches arrive through the player's catch event, which Start subscribes to and
- * onClose unsubscribes from. Saved progress is the timer and the number of distinct kinds caught.
+ * onClose unsubscribes from. Saved progress is the timer, the number of distinct kinds caught and
+ * the flags of those kinds.
  */
 using UnityEngine;
 
@@ -63,7 +64,8 @@ public class Task2 : Task
         string packData = string.Empty;
 
         packData += this.timer + seporator;
-        packData += this.count;
+        packData += this.count + seporator;
+        packData += packingTypes(types);
 
         return packData;
     }
@@ -71,10 +73,11 @@ public class Task2 : Task
     public override void unpacking(string data)
     {
         string[] splitData = data.Split(new char[] { seporator[0] });
-        if (splitData.Length == 2)
+        if (splitData.Length == 3)
         {
             this.timer = float.Parse(splitData[0]);
             this.count = int.Parse(splitData[1]);
+            unpackingTypes(types, splitData[2]);
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Runs a timed challenge to catch three different kinds of prey within 90 seconds, scaled by
  * difficulty. Start subscribes to player catches and onClose unsubscribes. Each new kind raises
- * count, and the timer and count are saved joined by the separator's first character.
+ * count, and the timer, count and kind flags are saved joined by the separator's first character.
  */
 using UnityEngine;
 
@@ -60,7 +60,8 @@ public class Task3 : Task
         string packData = string.Empty;
 
         packData += this.timer + seporator;
-        packData += this.count;
+        packData += this.count + seporator;
+        packData += packingTypes(types);
 
         return packData;
     }
@@ -68,10 +69,11 @@ public class Task3 : Task
     public override void unpacking(string data)
     {
         string[] splitData = data.Split(new char[] { seporator[0] });
-        if (splitData.Length == 2)
+        if (splitData.Length == 3)
         {
             this.timer = float.Parse(splitData[0]);
             this.count = int.Parse(splitData[1]);
+            unpackingTypes(types, splitData[2]);
         }
     }
 }

@@ -2,8 +2,8 @@
  * Runs a timed challenge that needs three different prey kinds and a total catch weight over 150
  * within 120 seconds, scaled by difficulty. Start subscribes to player catches and onClose
  * unsubscribes. Each prey catch may add a new kind, always adds its weight, and then refreshes the
- * task. The timer, the kind count and the weight are saved joined by the separator's first
- * character.
+ * task. The timer, the kind count, the weight and the kind flags are saved joined by the
+ * separator's first character.
  */
 using UnityEngine;
 
@@ -75,7 +75,8 @@ public class Task7 : Task
 
         packData += this.timer + seporator;
         packData += this.count + seporator;
-        packData += this.weight;
+        packData += this.weight + seporator;
+        packData += packingTypes(types);
 
         return packData;
     }
@@ -83,13 +84,14 @@ public class Task7 : Task
     public override void unpacking(string data)
     {
         string[] splitData = data.Split(new char[] { seporator[0] });
-        if (splitData.Length == 3)
+        if (splitData.Length == 4)
         {
             int index = 0;
 
             this.timer = float.Parse(splitData[index++]);
             this.count = int.Parse(splitData[index++]);
             this.weight = float.Parse(splitData[index++]);
+            unpackingTypes(types, splitData[index++]);
         }
     }
 }

@@ -134,6 +134,7 @@ public class Touches {
 		if(array[id] != null){
 			array[id] = null;
 			touchesCount--;
+			checkType();
 		}
 	}
 	
@@ -145,6 +146,7 @@ public class Touches {
 		if(array[id] != null){
 			array[id].position = position;
 			array[id].delta = delta;
+			checkType();
 			
 			return true;
 		}
