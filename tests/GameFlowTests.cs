@@ -8,10 +8,16 @@ using static Play;
 
 public class GameFlowTests
 {
+	// the nearest live prey of the kinds asked for
+	static Prey nearestOf(System.Func<Fish.Type, bool> kind)
+	{
+		return Map.preys.Where(p => p.enabled && kind(p.type)).OrderBy(p => Vector3.Distance(p.position, Player.current.position)).First();
+	}
+
 	// turns the diver toward the prey (the nearest live one if none is given) and presses Fire
 	static string catchFish(Play play, Prey prey = null)
 	{
-		prey = prey ?? Map.preys.Where(p => p.enabled).OrderBy(p => Vector3.Distance(p.position, Player.current.position)).First();
+		prey = prey ?? nearestOf(t => true);
 		Player.current.rotation = Quaternion.LookRotation(prey.position - Player.current.position);
 		return play.run("tap Fire", "wait 40");
 	}
@@ -120,11 +126,6 @@ public class GameFlowTests
 			catchFish(play);
 			Assert.Contains("text Start \"Continue\"", play.run("wait 60", "screen"));
 		}
-	}
-
-	static Prey nearestOf(System.Func<Fish.Type, bool> kind)
-	{
-		return Map.preys.Where(p => p.enabled && kind(p.type)).OrderBy(p => Vector3.Distance(p.position, Player.current.position)).First();
 	}
 
 	[Fact]
