@@ -28,7 +28,7 @@ public class SpawnerTest : MonoBehaviour {
 
 	void OnDrawGizmos() {
 		Gizmos.color = color;
-		Gizmos.DrawWireCube( transform.position, cubeSize );
+		Gizmos.DrawWireCube( transform.position, cubeSize * 2 );
 	}
 
 	void onFishStoped ( FishTest fish, Vector3 point ) {
