@@ -17,30 +17,20 @@ public class Facebook : MonoBehaviour {
 
 	int tick = 0;
 	private const int DELAY = 10;
-	private Posted e;
-	private Failed f;
 	
-	public event Posted onPosted{ 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
-		add { e += value;}
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
-		remove { e -= value;}}
+	public event Posted onPosted;
 	
-	public event Failed onFailed{ 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
-		add { f += value;}
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] 
-		remove { f -= value;}}
+	public event Failed onFailed;
 	
 	private State state { get { 
 			if(Application.platform != RuntimePlatform.OSXEditor){
 				
 				JavaVM.AttachCurrentThread();
-				IntPtr fp = JNI.FindClass("com/sm/plugins/FacebookFacade");				
-				int getState_ID = JNI.GetStaticMethodID(fp,"getState", "()I");
+				IntPtr facadeClass = JNI.FindClass("com/sm/plugins/FacebookFacade");				
+				int getState_ID = JNI.GetStaticMethodID(facadeClass,"getState", "()I");
 				
 				
-				return (State) JNI.CallStaticIntMethod(fp,getState_ID);
+				return (State) JNI.CallStaticIntMethod(facadeClass,getState_ID);
 			}else{
 				
 				return State.Posted;
@@ -79,9 +69,9 @@ public class Facebook : MonoBehaviour {
 		
 		JNI.CallObjectMethod(settingsObj,JNI.GetMethodID(settingsClass,"setMessage","(Ljava/lang/String;)V"),JNI.NewStringUTF(msg));
 		
-		IntPtr fp = JNI.FindClass("com/sm/plugins/FacebookFacade");
-		int Post_ID = JNI.GetStaticMethodID(fp,"Post", "(Landroid/app/Activity;Lcom/sm/plugins/FacebookSettings;)V");
-		JNI.CallStaticVoidMethod(fp, Post_ID, actObj, settings);
+		IntPtr facadeClass = JNI.FindClass("com/sm/plugins/FacebookFacade");
+		int Post_ID = JNI.GetStaticMethodID(facadeClass,"Post", "(Landroid/app/Activity;Lcom/sm/plugins/FacebookSettings;)V");
+		JNI.CallStaticVoidMethod(facadeClass, Post_ID, actObj, settings);
 		JNI.DeleteGlobalRef(settingsObj);
 		}else Debug.Log("Facebook.post("+msg+")");
 	}//post
@@ -92,8 +82,8 @@ public class Facebook : MonoBehaviour {
 	
 	void Update() {
 		switch(tick++%DELAY == 0 ? state : State.InProcess) {
-		case State.Posted: if(e != null) e.Invoke(this); break;
-		case State.Failed: if(f != null) f.Invoke(this); break;
+		case State.Posted: if(onPosted != null) onPosted(this); break;
+		case State.Failed: if(onFailed != null) onFailed(this); break;
 		}
 		
 	} //Update

@@ -33,7 +33,6 @@ public class Objectives : MenuElement {
 
 	public delegate void SelectedLevel( int index );
 	public event SelectedLevel onSelectedLevel;
-	static UpgradeDialog.Confirm bc;
 
 	protected override void onStart () {
 		registerButtons();
