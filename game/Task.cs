@@ -6,7 +6,7 @@ public class Task : MonoBehaviour {
 	protected float timer;
 	private static int DELAY = 20;
 	private int tick = 0;
-	protected string seporator = ":";
+	protected string separator = ":";
 
 	public virtual string description { get {return string.Empty;} }
 	public string timeLimit {get{return ((int)(time-timer)).ToString();}}

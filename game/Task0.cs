@@ -41,14 +41,14 @@ public class Task0 : Task
 	public override string packing()
 	{
 		string data = string.Empty;
-		data += timer + seporator;
+		data += timer + separator;
 		data += count;
 		return data;
 	}
 
 	public override void unpacking(string data)
 	{
-		string[] items = data.Split(seporator[0]);
+		string[] items = data.Split(separator[0]);
 		if(items.Length == 2)
 		{
 			timer = float.Parse(items[0]);

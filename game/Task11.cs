@@ -63,15 +63,15 @@ public class Task11 : Task
 	public override string packing()
 	{
 		string data = string.Empty;
-		data += timer + seporator;
-		data += blueMarlins + seporator;
+		data += timer + separator;
+		data += blueMarlins + separator;
 		data += shots;
 		return data;
 	}
 
 	public override void unpacking(string data)
 	{
-		string[] items = data.Split(seporator[0]);
+		string[] items = data.Split(separator[0]);
 		if(items.Length == 3)
 		{
 			int index = 0;

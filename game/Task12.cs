@@ -65,16 +65,16 @@ public class Task12 : Task
 	public override string packing()
 	{
 		string data = string.Empty;
-		data += timer + seporator;
-		data += count + seporator;
-		data += shots + seporator;
+		data += timer + separator;
+		data += count + separator;
+		data += shots + separator;
 		data += packingTypes(types);
 		return data;
 	}
 
 	public override void unpacking(string data)
 	{
-		string[] items = data.Split(seporator[0]);
+		string[] items = data.Split(separator[0]);
 		if(items.Length == 4)
 		{
 			int index = 0;

@@ -71,17 +71,17 @@ public class Task15 : Task
 	public override string packing()
 	{
 		string data = string.Empty;
-		data += timer + seporator;
-		data += redSnappers + seporator;
-		data += groupers + seporator;
-		data += blueMarlins + seporator;
+		data += timer + separator;
+		data += redSnappers + separator;
+		data += groupers + separator;
+		data += blueMarlins + separator;
 		data += shots;
 		return data;
 	}
 
 	public override void unpacking(string data)
 	{
-		string[] items = data.Split(seporator[0]);
+		string[] items = data.Split(separator[0]);
 		if(items.Length == 5)
 		{
 			int index = 0;

@@ -54,16 +54,16 @@ public class Task17 : Task
 	public override string packing()
 	{
 		string data = string.Empty;
-		data += timer + seporator;
-		data += barracudas + seporator;
-		data += blueMarlins + seporator;
+		data += timer + separator;
+		data += barracudas + separator;
+		data += blueMarlins + separator;
 		data += tunas;
 		return data;
 	}
 
 	public override void unpacking(string data)
 	{
-		string[] items = data.Split(seporator[0]);
+		string[] items = data.Split(separator[0]);
 		if(items.Length == 4)
 		{
 			int index = 0;

@@ -61,7 +61,7 @@ public class Task19 : Task
     {
         string packData = string.Empty;
 
-        packData += this.timer + seporator;
+        packData += this.timer + separator;
         packData += this.shark;
 
         return packData;
@@ -69,7 +69,7 @@ public class Task19 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         // Data that does not split into exactly two parts leaves the current progress unchanged.
         if (splitData.Length == 2)
         {

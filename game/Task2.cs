@@ -63,8 +63,8 @@ public class Task2 : Task
     {
         string packData = string.Empty;
 
-        packData += this.timer + seporator;
-        packData += this.count + seporator;
+        packData += this.timer + separator;
+        packData += this.count + separator;
         packData += packingTypes(types);
 
         return packData;
@@ -72,7 +72,7 @@ public class Task2 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         if (splitData.Length == 3)
         {
             this.timer = float.Parse(splitData[0]);

@@ -75,8 +75,8 @@ public class Task4 : Task
     {
         string packData = string.Empty;
 
-        packData += this.timer + seporator;
-        packData += this.groupers + seporator;
+        packData += this.timer + separator;
+        packData += this.groupers + separator;
         packData += this.redSnappers;
 
         return packData;
@@ -84,7 +84,7 @@ public class Task4 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         // Data with any other number of parts leaves the current progress unchanged.
         if (splitData.Length == 3)
         {

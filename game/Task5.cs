@@ -86,9 +86,9 @@ public class Task5 : Task
         string packData = string.Empty;
 
         // The field order here must match the order that unpacking reads.
-        packData += this.timer + seporator;
-        packData += this.groupers + seporator;
-        packData += this.redSnappers + seporator;
+        packData += this.timer + separator;
+        packData += this.groupers + separator;
+        packData += this.redSnappers + separator;
         packData += this.tunas;
 
         return packData;
@@ -96,7 +96,7 @@ public class Task5 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         // Anything other than four parts is ignored, and the current progress stays as it is.
         if (splitData.Length == 4)
         {

@@ -85,9 +85,9 @@ public class Task6 : Task
         string packData = string.Empty;
 
         // The layout is timer, groupers, red snappers, tunas, which is the order unpacking reads.
-        packData += this.timer + seporator;
-        packData += this.groupers + seporator;
-        packData += this.redSnappers + seporator;
+        packData += this.timer + separator;
+        packData += this.groupers + separator;
+        packData += this.redSnappers + separator;
         packData += this.tunas;
 
         return packData;
@@ -95,7 +95,7 @@ public class Task6 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         // Progress is restored only when exactly four parts are present; otherwise it is left
         // untouched.
         if (splitData.Length == 4)

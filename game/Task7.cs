@@ -73,9 +73,9 @@ public class Task7 : Task
     {
         string packData = string.Empty;
 
-        packData += this.timer + seporator;
-        packData += this.count + seporator;
-        packData += this.weight + seporator;
+        packData += this.timer + separator;
+        packData += this.count + separator;
+        packData += this.weight + separator;
         packData += packingTypes(types);
 
         return packData;
@@ -83,7 +83,7 @@ public class Task7 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         if (splitData.Length == 4)
         {
             int index = 0;

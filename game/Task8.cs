@@ -94,10 +94,10 @@ public class Task8 : Task
 
         // The field order is timer, groupers, red snappers, tunas, weight, matching the reads in
         // unpacking.
-        packData += this.timer + seporator;
-        packData += this.groupers + seporator;
-        packData += this.redSnappers + seporator;
-        packData += this.tunas + seporator;
+        packData += this.timer + separator;
+        packData += this.groupers + separator;
+        packData += this.redSnappers + separator;
+        packData += this.tunas + separator;
         packData += this.weight;
 
         return packData;
@@ -105,7 +105,7 @@ public class Task8 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         // Progress is restored only from exactly five parts; any other count leaves the state
         // unchanged.
         if (splitData.Length == 5)

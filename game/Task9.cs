@@ -57,7 +57,7 @@ public class Task9 : Task
     {
         string packData = string.Empty;
 
-        packData += this.timer + seporator;
+        packData += this.timer + separator;
         packData += this.weight;
 
         return packData;
@@ -65,7 +65,7 @@ public class Task9 : Task
 
     public override void unpacking(string data)
     {
-        string[] splitData = data.Split(new char[] { seporator[0] });
+        string[] splitData = data.Split(separator[0]);
         if (splitData.Length == 2)
         {
             int index = 0;
