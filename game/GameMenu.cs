@@ -105,7 +105,7 @@ public class GameMenu : MonoBehaviour
 				showButtons = false;
 				
 				gallery.showStatistic(HUD.statistic);
-				gallery.onClosed += onGallaryClosed;
+				gallery.onClosed += onGalleryClosed;
 			}
 			
 			//objective
@@ -143,9 +143,9 @@ public class GameMenu : MonoBehaviour
 		};
 	}
 
-	void onGallaryClosed()
+	void onGalleryClosed()
 	{
-		gallery.onClosed -= onGallaryClosed;
+		gallery.onClosed -= onGalleryClosed;
 		
 		showButtons = true;
 	}
@@ -157,7 +157,7 @@ public class GameMenu : MonoBehaviour
 		showButtons = true;
 	}
 
-	public static void showGallary()
+	public static void showGallery()
 	{
 		show = true;
 		

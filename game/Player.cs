@@ -282,7 +282,7 @@ public class Player : AObject, Storage
 		Destroy(FindObjectOfType(typeof(DataStorage)));
 		Game.pause = true;
 		HUD.show = false;
-		GameMenu.showGallary();
+		GameMenu.showGallery();
 	}
 	
 	static void onPlayerPositionChange(Map.PlayerPosition arg)

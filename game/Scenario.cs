@@ -143,20 +143,20 @@ public class Scenario : MonoBehaviour, Storage
 
 	private void registerTaskEvents(Task task) {
 		task.onFailed += onTaskFailed;
-		task.onCompleted += onTackCompleted;
+		task.onCompleted += onTaskCompleted;
 		task.onUpdated += onTaskUpdated;
 	}
 
 	private void unregisterTaskEvents(Task task) {
 		task.onFailed -= onTaskFailed;
-		task.onCompleted -= onTackCompleted;
+		task.onCompleted -= onTaskCompleted;
 		task.onUpdated -= onTaskUpdated;
 	}
 
 	private void onTaskFailed(Task task)
 	{
 		closeTask(task);
-		Invoke("showFialObjective", DELAY);
+		Invoke("showFailObjective", DELAY);
 
 	}
 
@@ -165,7 +165,7 @@ public class Scenario : MonoBehaviour, Storage
 		HUD.msgText = task.description;
 	}
 
-	private void onTackCompleted(Task task)
+	private void onTaskCompleted(Task task)
 	{
 		closeTask(task);
 		Invoke("showCompleteObjective", DELAY);
@@ -193,7 +193,7 @@ public class Scenario : MonoBehaviour, Storage
 		GameMenu.showObjective(Objective.Type.Complete, taskIndex);
 	}
 
-	private void showFialObjective()
+	private void showFailObjective()
 	{
 		Game.pause = true;
 		HUD.show = false;
