@@ -50,7 +50,7 @@ public class Gate : AObject
 	/// <summary>
 	/// Returns the first shared zone in this gate's order, or null when the gates share none.
 	/// </summary>
-	public Zone getOverallZone(Gate gate) {
+	public Zone getSharedZone(Gate gate) {
 		foreach (Zone z1 in zones) {
 			foreach (Zone z2 in gate.zones) {
 				if(z1 == z2) {

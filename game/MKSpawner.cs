@@ -58,7 +58,7 @@ public class MKSpawner : MonoBehaviour {
 		addMedKit(medKit);
 		
 		medKit.position = areas[randomArea].point;
-		medKit.onUsed += new MedKit.Used(onMedKitUsed);
+		medKit.onUsed += onMedKitUsed;
 	}
 
 	/// <summary>
@@ -79,9 +79,7 @@ public class MKSpawner : MonoBehaviour {
 	}
 	
 	private void onMedKitUsed(MedKit arg) {
-		// A new delegate to the same method on the same instance compares equal, so this removes
-		// the earlier subscription.
-		arg.onUsed -= new MedKit.Used(onMedKitUsed);
+		arg.onUsed -= onMedKitUsed;
 		removeMedKit(arg);
 		spawnMedKit();
 	}

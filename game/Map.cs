@@ -198,12 +198,12 @@ public class Map : MonoBehaviour, Storage
 	{
 		if (pathFinder != null)
 		{
-			Zone zf = pathFinder.getZone(from);
-			if (zf != null)
+			Zone zone = pathFinder.getZone(from);
+			if (zone != null)
 			{
 				Gate result = null;
 				float min = float.PositiveInfinity;
-				foreach(Gate gate in zf.gates)
+				foreach(Gate gate in zone.gates)
 				{
 					float dist = Vector3.Distance(from, gate.position) - Vector3.Distance(danger, gate.position);
 					if (dist < min)
@@ -215,7 +215,7 @@ public class Map : MonoBehaviour, Storage
 				
 				if (result != null)
 				{	
-					return zf.findThroughGate(result, 2).point;
+					return zone.findThroughGate(result, 2).point;
 				}
 			}
 		}
@@ -229,8 +229,8 @@ public class Map : MonoBehaviour, Storage
 	public static Vector3 randomPointOnMap(Vector3 from) {
 		if (pathFinder != null) {
 			Zone[] array = pathFinder.mapZones;
-			int ri = UnityEngine.Random.Range(0, array.Length);
-			return array[ri].point;
+			int index = UnityEngine.Random.Range(0, array.Length);
+			return array[index].point;
 		}
 		return from;
 	}
@@ -256,14 +256,14 @@ public class Map : MonoBehaviour, Storage
 			}
 			
 			int min = preysCount + predatorsCount;
-			int ri = 0;
+			int index = 0;
 			for (int i = 0; i < counters.Length; i++) {
 				if (counters[i] < min) {
 					min = counters[i];
-					ri = i;
+					index = i;
 				}
 			}
-			return array[ri].point;
+			return array[index].point;
 		}
 		return from;
 	}
@@ -301,9 +301,9 @@ public class Map : MonoBehaviour, Storage
 		for (int i = 0; i < preysCount; i++) {
 			spawnPrey(preys[i % preys.Length]);
 		}
-		Fish.Type[] preadators = Fish.predators;
+		Fish.Type[] predators = Fish.predators;
 		for (int i = 0; i < predatorsCount; i++) {
-			spawnPredator(preadators[i % preadators.Length]);
+			spawnPredator(predators[i % predators.Length]);
 		}
 	}
 	
@@ -385,11 +385,11 @@ public class Map : MonoBehaviour, Storage
 	}
 	
 	private void unregisterFishEvents(Fish fish) {
-		fish.onDied -= new Fish.Died(onFishDied);
+		fish.onDied -= onFishDied;
 	}
 	
 	private void registerFishEvents(Fish fish) {
-		fish.onDied += new Fish.Died(onFishDied);
+		fish.onDied += onFishDied;
 	}
 	
 	/// <summary>

@@ -70,9 +70,9 @@ public class PathFinder
 			this.array = new Path[width * height];
 		}
 		
-		public void put(int x, int y, Path paths)
+		public void put(int x, int y, Path path)
 		{
-			this.array[y * height + x] = paths; 
+			this.array[y * height + x] = path; 
 		}
 		
 		public Path get(int x, int y)
@@ -83,11 +83,11 @@ public class PathFinder
 	
 	public PathFinder()
 	{
-		GameObject[] objs1 = GameObject.FindGameObjectsWithTag(Tags.Gate);
-		this.gates = new Gate[objs1.Length];
-		for (int i = 0; i < objs1.Length; i++)
+		GameObject[] gateObjects = GameObject.FindGameObjectsWithTag(Tags.Gate);
+		this.gates = new Gate[gateObjects.Length];
+		for (int i = 0; i < gateObjects.Length; i++)
 		{
-			this.gates[i] = (Gate)objs1[i].GetComponent(typeof(Gate));
+			this.gates[i] = (Gate)gateObjects[i].GetComponent(typeof(Gate));
 			gates[i].init(i);
 		}
 		
@@ -102,11 +102,11 @@ public class PathFinder
 			}
 		}
 		
-		GameObject[] objs2 = GameObject.FindGameObjectsWithTag(Tags.Zone);
-		zones = new Zone[objs2.Length];
-		for (int i = 0; i < objs2.Length; i++)
+		GameObject[] zoneObjects = GameObject.FindGameObjectsWithTag(Tags.Zone);
+		zones = new Zone[zoneObjects.Length];
+		for (int i = 0; i < zoneObjects.Length; i++)
 		{
-			this.zones[i] = (Zone)objs2[i].GetComponent(typeof(Zone));
+			this.zones[i] = (Zone)zoneObjects[i].GetComponent(typeof(Zone));
 		}
 	}
 	
@@ -201,9 +201,9 @@ public class PathFinder
 	/// <summary>
 	/// Depth-first walk over gates, where two gates are adjacent when they share a zone. The top of
 	/// the stack is examined. Visited gates are popped. Reaching the goal records a path by
-	/// following prime back to the start. Any other gate pushes its neighbours not already on the
-	/// stack, overwriting their predecessor. The shortest recorded path by summed gate distance
-	/// wins; the result is null when the goal is never reached.
+	/// following the previous gates back to the start. Any other gate pushes its neighbours not
+	/// already on the stack, overwriting their predecessor. The shortest recorded path by summed
+	/// gate distance wins; the result is null when the goal is never reached.
 	/// </summary>
 	private Path findPath(Gate from, Gate to)
 	{
@@ -212,7 +212,7 @@ public class PathFinder
 		ArrayList visitedGates = new ArrayList();
 		// Predecessor of each gate by index; the start gate's entry stays null, which ends the
 		// back-walk.
-		Gate[] prime = new Gate[gates.Length];
+		Gate[] previous = new Gate[gates.Length];
 		
 		stack.Add(from);
 
@@ -236,7 +236,7 @@ public class PathFinder
 					{
 						if (gate != current && !stack.Contains(gate))
 						{
-							prime[gate.index] = current;
+							previous[gate.index] = current;
 							stack.Add(gate);
 						}
 					}
@@ -253,7 +253,7 @@ public class PathFinder
 				do
 				{
 					path.Add(gate);
-					gate = prime[gate.index];
+					gate = previous[gate.index];
 				}
 				while (gate != null);
 				

@@ -74,15 +74,15 @@ public class Zone : AObject
 		return null;
 	}
 	
-	public Zone findThroughGate(Gate gate, int path)
+	public Zone findThroughGate(Gate gate, int depth)
 	{
-		if(gate != null && path > 0)
+		if(gate != null && depth > 0)
 		{
 			Zone zone = gate.getAnotherZone(this);
 			
 			if(zone != null)
 			{
-				return zone.findThroughGate(zone.getAnotherGate(gate), path - 1);
+				return zone.findThroughGate(zone.getAnotherGate(gate), depth - 1);
 			}
 		}
 		
