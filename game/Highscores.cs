@@ -124,13 +124,13 @@ public class Highscores : MenuElement
 		
 		if(PlayerPrefs.HasKey(HIGHSCORES))
 		{
-			string[] temp = PlayerPrefs.GetString(HIGHSCORES).Split(separator[0]);
+			string[] records = PlayerPrefs.GetString(HIGHSCORES).Split(separator[0]);
 			
-			count = temp.Length < length ? temp.Length : length;
+			count = records.Length < length ? records.Length : length;
 			
 			for(int i = 0; i < count; i ++)
 			{
-				data[i] = PlayerStats.unpacking(temp[i]);		
+				data[i] = PlayerStats.unpacking(records[i]);		
 			}
 		}
 		
@@ -179,9 +179,9 @@ public class Highscores : MenuElement
 		
 		public static PlayerStats unpacking(string data)
 		{
-			string[] temp = data.Split(separator[0]);
+			string[] fields = data.Split(separator[0]);
 			
-			return temp.Length == 3 ? new PlayerStats(temp[0], int.Parse(temp[1]), float.Parse(temp[2])) : new PlayerStats();
+			return fields.Length == 3 ? new PlayerStats(fields[0], int.Parse(fields[1]), float.Parse(fields[2])) : new PlayerStats();
 		}
 		
 		public string[] toStringArray()

@@ -12,9 +12,8 @@ public class SpawnRect : AObject
 	
 	public Vector3 point {
 		get {
-			Vector3 t = this.size * 0.5f;
-			Vector3 v = new Vector3(UnityEngine.Random.Range(-t.x, t.x), UnityEngine.Random.Range(-t.y, t.y), UnityEngine.Random.Range(-t.z, t.z));
-			return position + v;
+			Vector3 half = this.size * 0.5f;
+			return position + new Vector3(UnityEngine.Random.Range(-half.x, half.x), UnityEngine.Random.Range(-half.y, half.y), UnityEngine.Random.Range(-half.z, half.z));
 		}
 	}
 	

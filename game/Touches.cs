@@ -76,8 +76,7 @@ public class Touches {
 		get{
 			Touch t0, t1;
 			if(getTwoTouch(out t0, out t1)){			
-				Vector2 average0 = new Vector2((t0.position.x + t1.position.x) / 2, (t0.position.y + t1.position.y) / 2);
-				return average0;
+				return new Vector2((t0.position.x + t1.position.x) / 2, (t0.position.y + t1.position.y) / 2);
 			}
 			return new Vector2();
 		}
@@ -87,8 +86,7 @@ public class Touches {
 		get{
 			Touch t0, t1;
 			if(getTwoTouch(out t0, out t1)){			
-				Vector2 average = new Vector2((t0.start.x + t1.start.x) / 2, (t0.start.y + t1.start.y) / 2);
-				return average;
+				return new Vector2((t0.start.x + t1.start.x) / 2, (t0.start.y + t1.start.y) / 2);
 			}
 			return new Vector2();
 		}
