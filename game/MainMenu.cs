@@ -70,7 +70,7 @@ public class MainMenu : MonoBehaviour
 		registerButtons();
 		registerHWButtons();
 		
-		if(DataStorage.scene == 0)
+		if(DataStorage.scene == Game.Scene.MainMenu)
 		{
 			menuButtons.removeButton(RESUME_GAME);
 		}

@@ -112,7 +112,7 @@ public class Predator : Fish
 		{
 			enabled = false;
 			agony();
-			Invoke("death", 1.5f);
+			Invoke("death", TIME);
 			return true;
 		}
 	}
