@@ -337,9 +337,9 @@ public class Map : MonoBehaviour, Storage
 		Vector3 result = Vector3.zero;
 		float min = float.PositiveInfinity;
 		foreach (Zone z in pathFinder.mapZones) {
-			float t = (position - z.position).sqrMagnitude;
-			if (t < min) {
-				min = t;
+			float dist = (position - z.position).sqrMagnitude;
+			if (dist < min) {
+				min = dist;
 				result = z.point;
 			}
 		}

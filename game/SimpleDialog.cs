@@ -18,9 +18,9 @@ public class SimpleDialog : MonoBehaviour {
 
   public static SimpleDialog create(string arg) {
     GameObject go = Instantiate(Resources.Load("SimpleDialog")) as GameObject;
-    SimpleDialog w = go.GetComponent(typeof(SimpleDialog)) as SimpleDialog;
-    w.text = arg;
-    return w;
+    SimpleDialog dialog = go.GetComponent(typeof(SimpleDialog)) as SimpleDialog;
+    dialog.text = arg;
+    return dialog;
   }
 
   void Awake() {

@@ -24,9 +24,9 @@ public class UpgradeDialog : MonoBehaviour {
 
   public static UpgradeDialog create(string arg) {
     GameObject go = Instantiate(Resources.Load("UpgradeDialog")) as GameObject;
-    UpgradeDialog w = go.GetComponent(typeof(UpgradeDialog)) as UpgradeDialog;
-    w.text = arg;
-    return w;
+    UpgradeDialog dialog = go.GetComponent(typeof(UpgradeDialog)) as UpgradeDialog;
+    dialog.text = arg;
+    return dialog;
   }
 
   void Awake() {
