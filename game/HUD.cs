@@ -102,7 +102,7 @@ public class HUD : MonoBehaviour
 	}
 	
 	private static Effect effect;
-	private static float param;
+	private static float fadeRate;
 	
 	private HUDElement[] hudElements;
 	
@@ -173,7 +173,7 @@ public class HUD : MonoBehaviour
 			case Effect.FadeOut:
 				if (alpha > 0.0f)
 				{
-					float result = alpha - Time.deltaTime*param;
+					float result = alpha - Time.deltaTime*fadeRate;
 					if (result < 0.0f)
 						result = 0.0f;
 					alpha = result;
@@ -186,7 +186,7 @@ public class HUD : MonoBehaviour
 			case Effect.FadeIn:
 				if (alpha < 0.5f)
 				{
-					float result = alpha + Time.deltaTime*param;
+					float result = alpha + Time.deltaTime*fadeRate;
 					if (result > 0.5f)
 						result = 0.5f;
 					alpha = result;
@@ -234,13 +234,13 @@ public class HUD : MonoBehaviour
 	
 	public static void fadeOut(float arg)
 	{
-		param = 1.0f/arg;
+		fadeRate = 1.0f/arg;
 		effect = Effect.FadeOut;
 	}
 	
 	public static void fadeIn(float arg)
 	{
-		param = 1.0f/arg;
+		fadeRate = 1.0f/arg;
 		effect = Effect.FadeIn;
 	}
 	
